@@ -1,0 +1,10 @@
+namespace GARVIDEX.GARVIRA.VersionDownloader.Entities
+{
+    public class UploadingResponseEntity
+    {
+        #region Properties
+        public UploadingResponseStatus Status { get; set; }
+        public string Messages { get; set; }
+        #endregion
+    }
+}

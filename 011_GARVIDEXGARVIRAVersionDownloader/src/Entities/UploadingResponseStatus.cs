@@ -1,0 +1,9 @@
+namespace GARVIDEX.GARVIRA.VersionDownloader.Entities
+{
+    public enum UploadingResponseStatus
+    {
+        Succeeded,
+        Failed,
+        DuplicateRecordFound
+    }
+}
