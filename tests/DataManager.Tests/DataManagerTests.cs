@@ -98,14 +98,14 @@ public class DataManagerTests
     [Fact]
     public void ProductIsInsertedThenUpdatedByItsId()
     {
-        Database.Reset();
+        Database.Reset("INSERT INTO dropshiptype VALUES ('By post', 'Post', 2);");
         var data = new DataManagerProxy();
         data.ReloadDb();
 
-        Assert.True(data.UpdateProduct(new Product { ProductID = 5, ProductName = "Gum", Moniker = "gum", Price = 1.25m }));
+        Assert.True(data.UpdateProduct(new Product { ProductID = 5, ProductName = "Gum", Moniker = "gum", Price = 1.25m, DropShipID = 2 }));
         data.ReloadDb();
-        Assert.True(data.UpdateProduct(new Product { ProductID = 5, ProductName = "Mint gum", Moniker = "gum", Price = 1.50m }));
+        Assert.True(data.UpdateProduct(new Product { ProductID = 5, ProductName = "Mint gum", Moniker = "gum", Price = 1.50m, DropShipID = 2 }));
 
-        Assert.Equal("5\tMint gum\t1.50", Database.Run("SELECT productID, productName, price FROM product"));
+        Assert.Equal("5\tMint gum\t1.50\t2", Database.Run("SELECT productID, productName, price, dropShipID FROM product"));
     }
 }

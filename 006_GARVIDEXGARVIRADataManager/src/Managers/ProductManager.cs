@@ -74,7 +74,6 @@ namespace GARVIDEX.GARVIRA.Data.Manager.Managers
                     // value.
                     exsistingProduct.IsDeleted = productData.IsDeleted;
                     exsistingProduct.DropShipID = productData.DropShipID;
-                    exsistingProduct.DropShipType = productData.DropShipType;
                     exsistingProduct.IsGroup = productData.IsGroup;
                     exsistingProduct.MaxLifetimeDays = productData.MaxLifetimeDays;
                     exsistingProduct.Moniker = productData.Moniker;
