@@ -15,5 +15,5 @@ fi
 bash db/start
 dotnet build GARVIRA.slnx -v q -nologo
 if [ "${1:-}" = test ]; then
-  dotnet test GARVIRA.slnx --no-build -v q -nologo
+  dotnet test GARVIRA.slnx --no-build -v q -nologo -m:1
 fi
