@@ -34,7 +34,7 @@ namespace GARVIDEX.GARVIRA.DataDownloader
 
                 // Blocks until the database is reachable, so reading settings below does not fail
                 // on a cold boot.
-                DataManagerProxy.WaitForMySqlToStart(pTestConnection: Settings.Default.TestConnection);
+                DataManagerProxy.WaitForMySqlToStart(testConnection: Settings.Default.TestConnection);
 
                 // SleepInterval is in minutes; a value of 5 gives a gap of 00:05:00 between the
                 // end of one cycle and the start of the next.

@@ -77,7 +77,7 @@ namespace GARVIDEX.GARVIRA.DataDownloader.VmsWeb
                             Console.WriteLine(DateTime.Now + "  Machine Updates not implemented.");
                             _log.Info("          Machine Updates not implemented.");
                             break;
-                        case RecordType.Category:
+                        case RecordType.ProductCategory:
                             updates.SyncCategories = ExtractCategories(table);
                             break;
                         case RecordType.ProductAttribute:
@@ -107,10 +107,10 @@ namespace GARVIDEX.GARVIRA.DataDownloader.VmsWeb
                         case RecordType.ProductOverrideAttribute:
                             updates.SyncProductOverrideAttributes = ExtractProductOverrideAttributes(table);
                             break;
-                        case RecordType.CategoryAttribute:
+                        case RecordType.ProductCategoryAttribute:
                             updates.SyncCategoryAttributes = ExtractCategoryAttributes(table);
                             break;
-                        case RecordType.User:
+                        case RecordType.MachineUser:
                             updates.SyncUsers = ExtractUsers(table);
                             break;
                         // Unknown types are logged and the table is dropped, so none of its

@@ -1,5 +1,4 @@
 #region Using Statements
-using GARVIDEX.GARVIRA.Common.Generic;
 using System;
 #endregion
 
