@@ -48,14 +48,14 @@ namespace GARVIDEX.GARVIRA.CardSettler.Payflow
           
             string host;
 
-            // Any mode other than TEST or LIVE stops activation instead of falling back to a
+            // Any mode other than Certification or Production stops activation instead of falling back to a
             // default host.
             switch (CcProcessorMode)
             {
-                case CCProcessorMode.TEST:
+                case CCProcessorMode.Certification:
                     host = "pilot-payflowpro.paypal.com";
                     break;
-                case CCProcessorMode.LIVE:
+                case CCProcessorMode.Production:
                     host = "payflowpro.paypal.com";
                     break;
                 default:
@@ -90,10 +90,10 @@ namespace GARVIDEX.GARVIRA.CardSettler.Payflow
                 switch (trxResponse.Result)
                 {
                     case 0:     // Success
-                        res.Message = ResponseMessage.SUCCESS;
+                        res.Message = ResponseMessage.Approved;
                         res.SettleTransactionId = trxResponse.Pnref;
 
-                        // A failed void is only logged. The response still reports SUCCESS with
+                        // A failed void is only logged. The response still reports Approved with
                         // the capture's Pnref, so the captured funds stay settled until voided by
                         // hand.
                         if (VoidSettlement)
@@ -105,14 +105,14 @@ namespace GARVIDEX.GARVIRA.CardSettler.Payflow
                         break;
 
                     case 12:    // Already settled
-                        res.Message = ResponseMessage.ALREADY_SETTLED;
+                        res.Message = ResponseMessage.Approved;
                         res.SettleTransactionId = trxResponse.Pnref;
                         break;
 
                     default:    // Error
                         Log.Error("Payflow error");
                         LogResult(trxResponse);
-                        res.Message = ResponseMessage.PROCESSING_ERROR;
+                        res.Message = ResponseMessage.ProcessorFailure;
                         res.SettleTransactionId = "";
                         break;
                 }
@@ -123,7 +123,7 @@ namespace GARVIDEX.GARVIRA.CardSettler.Payflow
             {
                 // SettleTransactionId is left as the new SettleResponse set it, unlike the error
                 // case above, which sets it to an empty string.
-                res.Message = ResponseMessage.PROCESSING_ERROR;
+                res.Message = ResponseMessage.ProcessorFailure;
 
                 Log.Error("                 Exception in Payflow response: " + ex.Message, ex);
 

@@ -21,9 +21,9 @@ namespace GARVIDEX.GARVIRA.CardSettler.TransFirst
         public override void Activate()
         {
             Log.Debug("Activate");
-            // The PslProcessor mode selects the gateway's testing mode; every other mode settles
+            // The Certification mode selects the gateway's testing mode; every other mode settles
             // for real. The 90 is passed as given.
-            _tf = new WsTransFirst(CcProcessorMode == CCProcessorMode.PslProcessor
+            _tf = new WsTransFirst(CcProcessorMode == CCProcessorMode.Certification
                                        ? WsTransFirst.Mode.ModeTesting
                                        : WsTransFirst.Mode.ModeNormal, 90)
                     {
@@ -34,11 +34,11 @@ namespace GARVIDEX.GARVIRA.CardSettler.TransFirst
 
         public override SettleResponse SettleTransaction(string authTransactionId, decimal transactionAmount)
         {
-            // Starts as GeneralError so any exception path returns that message, with the auth id
+            // Starts as Error so any exception path returns that message, with the auth id
             // reused as the settle id.
             var res = new SettleResponse
             {
-                Message = ResponseMessage.GeneralError, 
+                Message = ResponseMessage.Error, 
                 SettleTransactionId = authTransactionId
             };
             Log.Info("                 SettleTransaction()");
@@ -53,9 +53,9 @@ namespace GARVIDEX.GARVIRA.CardSettler.TransFirst
                 switch (tfResult)
                 {
                     case SettlementStatus.SettlementOk:
-                        res.Message = ResponseMessage.Success;
+                        res.Message = ResponseMessage.Approved;
                         // The capture has already succeeded here, so a failed void is only logged
-                        // and the result stays Success.
+                        // and the result stays Approved.
                         if (VoidSettlement)
                         {
                             try
@@ -76,14 +76,14 @@ namespace GARVIDEX.GARVIRA.CardSettler.TransFirst
                         break;
 
                     case SettlementStatus.SettlementFailed:
-                        res.Message = ResponseMessage.Failure;
+                        res.Message = ResponseMessage.Declined;
                         break;
                     case SettlementStatus.ConnectionFailure:
-                        res.Message = ResponseMessage.CommunicationError;
+                        res.Message = ResponseMessage.ProcessorFailure;
                         Log.Error("                 Communication failure settling transaction with TransFirst");
                         break;
                     default:
-                        // Unknown statuses throw into the outer catch, which reports GeneralError
+                        // Unknown statuses throw into the outer catch, which reports Error
                         // rather than guessing an outcome.
                         throw new NotImplementedException("Unimplemented settlement status");
                 }
@@ -91,7 +91,7 @@ namespace GARVIDEX.GARVIRA.CardSettler.TransFirst
             }
             catch (Exception ex)
             {
-                res.Message = ResponseMessage.GeneralError;
+                res.Message = ResponseMessage.Error;
                 Log.Error("                 Unknown ResponseMessage in TransFirst response: " + ex.Message, ex);
             }
             return res;

@@ -16,13 +16,13 @@ namespace GARVIDEX.GARVIRA.CardSettler.Meritus
 
         /// <summary>
         /// Only an OK reply is parsed. If the status is not OK, Message is not set here, and any
-        /// exception makes it UNKNOWN_ERROR.
+        /// exception makes it Error.
         /// </summary>
         public override SettleResponse SettleTransaction(string authTransactionId, decimal transactionAmount)
         {
             SettleResponse response = new SettleResponse();
             Log.Info("                 SettleTransaction()");
-            string requestString = "https://webservice.paymentxp.com/wh/WebHost.aspx?TransactionType=CreditCardSettle&";
+            string requestString = Properties.Settings.Default.GatewayUrl + "?TransactionType=CreditCardSettle&";
             requestString += "MerchantID=" + CcMerchantId + "&";
             requestString += "MerchantKey=" + CcMerchantKey + "&";
             requestString += "TransactionAmount=" + transactionAmount + "&";
@@ -66,7 +66,7 @@ namespace GARVIDEX.GARVIRA.CardSettler.Meritus
                     Log.Info("                     ResponseString: " + responseString);
                     // The reply is a set of key=value pairs joined by '&'. For example,
                     // "TransactionID=123&ResponseMessage=APPROVED" sets SettleTransactionId to
-                    // "123" and Message to CARD_SETTLED_OK.
+                    // "123" and Message to Approved.
                     foreach (string keyval in responseString.Split('&'))
                     {
                         string[] response_val = keyval.Split('=');
@@ -86,21 +86,21 @@ namespace GARVIDEX.GARVIRA.CardSettler.Meritus
                                     switch (val)
                                     {
                                         case "APPROVED":
-                                            response.Message = ResponseMessage.CARD_SETTLED_OK;
+                                            response.Message = ResponseMessage.Approved;
                                             break;
 
                                         case "DECLINED":
-                                            response.Message = ResponseMessage.TRANSACTION_FAILED;
+                                            response.Message = ResponseMessage.Declined;
                                             break;
                                         case "INVALID TRANSACTION - CANNOT SETTLE TRANSACTION":
                                             {
-                                                response.Message = ResponseMessage.TRANSACTION_FAILED;
+                                                response.Message = ResponseMessage.Declined;
                                                 Log.Error("                 INVALID ResponseMessage in Meritus response: " + response_val[1]);
                                                 break;
                                             }
                                         default:
                                             {
-                                                response.Message = ResponseMessage.UNKNOWN_ERROR;
+                                                response.Message = ResponseMessage.Error;
                                                 Log.Error("                 Unknown ResponseMessage in Meritus response: " + response_val[1]);
                                                 break;
                                             }
@@ -114,8 +114,8 @@ namespace GARVIDEX.GARVIRA.CardSettler.Meritus
             catch (Exception ex)
             {
                 // Any exception, whether from the network or from parsing, is reported as
-                // UNKNOWN_ERROR, so the charge is not marked as failed.
-                response.Message = ResponseMessage.UNKNOWN_ERROR;
+                // Error, so the charge is not marked as failed.
+                response.Message = ResponseMessage.Error;
                 Log.Error("                 Caught Exception.");
                 Log.Error("                 Message [" + ex.Message + "]", ex);
                 Log.Error("                 InnerException [" + ex.InnerException + "]");
