@@ -6,6 +6,7 @@ using GARVIDEX.GARVIRA.Data;
 using GARVIDEX.GARVIRA.Data.Manager;
 using GARVIDEX.GARVIRA.DataUploader.Entities;
 using GARVIDEX.GARVIRA.DataUploader.Properties;
+using GARVIDEX.GARVIRA.DataUploader.ReturnValues;
 using log4net.Ext.GARVIDEX;
 using DbLinq.Data.Linq;
 using DbLinq.Vendor;

@@ -1,4 +1,5 @@
 using System;
+using GARVIDEX.GARVIRA.DataUploader.ReturnValues;
 
 namespace GARVIDEX.GARVIRA.DataUploader
 {

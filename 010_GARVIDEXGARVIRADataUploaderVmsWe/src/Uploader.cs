@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using GARVIDEX.GARVIRA.DataUploader.VmsWeb.UploaderWebSvc;
 using GARVIDEX.GARVIRA.Data;
+using GARVIDEX.GARVIRA.Data.Manager;
 using GARVIDEX.GARVIRA.DataUploader.Entities;
 using GARVIDEX.GARVIRA.DataUploader.ReturnValues;
 using log4net.Ext.GARVIDEX;
@@ -40,14 +41,14 @@ namespace GARVIDEX.GARVIRA.DataUploader.VmsWeb
         }
 
         /// <summary>
-        /// Moves the local auto-increment for sales transactions to the highest number the server
+        /// Moves the local auto-increment for sales transactions past the highest number the server
         /// holds for this machine, so new local IDs follow on from the server's.
         /// </summary>
         private void FixupNextSalesTranNumber()
         {
             int highestNum = _uploaderSvc.GetHighestSalesTransactionNumber(MachineSerialNo);
             var context = new DataModelDataContext();
-            context.CorrectAutoIncrement("transaction", "TransID", highestNum);
+            context.CorrectAutoIncrement("salestransaction", "TransID", highestNum + 1);
         }
 
         /// <summary>
@@ -57,7 +58,7 @@ namespace GARVIDEX.GARVIRA.DataUploader.VmsWeb
         {
             int highestNum = _uploaderSvc.GetHighestCardTransactionNumber(MachineSerialNo);
             var context = new DataModelDataContext();
-            context.CorrectAutoIncrement("cardtransaction", "CardTransID", highestNum);            
+            context.CorrectAutoIncrement("cardtransaction", "CardTransID", highestNum + 1);            
         }
 
         /// <summary>
@@ -67,7 +68,7 @@ namespace GARVIDEX.GARVIRA.DataUploader.VmsWeb
         {
             int highestNum = _uploaderSvc.GetHighestSettleTransactionNumber(MachineSerialNo);
             var context = new DataModelDataContext();
-            context.CorrectAutoIncrement("cardsettletransaction", "CardSettleTransID", highestNum);            
+            context.CorrectAutoIncrement("cardsettletransaction", "CardSettleTransID", highestNum + 1);            
         }
 
         public override UploadingResponse UploadCardTransaction(CardTransaction pCardTransaction)
@@ -147,7 +148,7 @@ namespace GARVIDEX.GARVIRA.DataUploader.VmsWeb
             // This service call returns a bool rather than a Response, so events can never be
             // reported as DuplicateRecord and carry no message.
             bool success = _uploaderSvc.UploadEvent(ConvertToMachineEventData(pEvent));
-            return success ? new UploadingResponse { Status = UploadingResponseStatus.Success } : new UploadingResponse { Status = UploadingResponseStatus.Failed };
+            return success ? new UploadingResponse { Status = UploadingResponseStatus.Succeeded } : new UploadingResponse { Status = UploadingResponseStatus.Failed };
         }
 
         public override UploadingResponse UploadCoilQty(CoilQTY pCoilQty)
@@ -428,8 +429,8 @@ namespace GARVIDEX.GARVIRA.DataUploader.VmsWeb
         {
             return new UploadingResponse
                        {
-                           Status = (pResponse.Status == ResponseStatus.Success) ? UploadingResponseStatus.Success : 
-                                    (pResponse.Status == ResponseStatus.DuplicateRecord ? UploadingResponseStatus.DuplicateRecord : 
+                           Status = (pResponse.Status == ResponseStatus.Success) ? UploadingResponseStatus.Succeeded : 
+                                    (pResponse.Status == ResponseStatus.DuplicateRecord ? UploadingResponseStatus.DuplicateRecordFound : 
                                     UploadingResponseStatus.Failed),
                            Message = pResponse.Message
                        };
