@@ -397,7 +397,7 @@ namespace GARVIDEX.GARVIRA.VersionDownloader
             _log.Enter("            ReadMahineSerialNumber()");
             string serialNumber = string.Empty;
             Console.WriteLine();
-            while (string.IsNullOrEmpty(serialNumber))
+            while (serialNumber == string.Empty)
             {
                 Console.WriteLine("Please Enter Machine Serial Number: ");
                 serialNumber = Console.ReadLine();

@@ -86,10 +86,10 @@ namespace GARVIDEX.GARVIRA.VersionUpdater.VmsWeb
         {
             UploadingResponseEntity theMachineResponse = new UploadingResponseEntity();
 
-            // Only Success maps to Success; DuplicateRecord becomes Warning because the service
-            // already holds this report. Every other status, including ones added to the service
-            // later, falls through to Error.
-            theMachineResponse.Status = pResponse.Status == ResponseStatus.Success ? UploadingResponseStatus.Success : pResponse.Status == ResponseStatus.DuplicateRecord ? UploadingResponseStatus.Warning : UploadingResponseStatus.Error;
+            // Only Success maps to Succeeded; DuplicateRecord becomes DuplicateRecordFound because the
+            // service already holds this report. Every other status, including ones added to the service
+            // later, falls through to Failed.
+            theMachineResponse.Status = pResponse.Status == ResponseStatus.Success ? UploadingResponseStatus.Succeeded : pResponse.Status == ResponseStatus.DuplicateRecord ? UploadingResponseStatus.DuplicateRecordFound : UploadingResponseStatus.Failed;
             theMachineResponse.Messages = pResponse.Message;
 
             return theMachineResponse;
