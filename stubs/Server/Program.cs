@@ -121,4 +121,18 @@ namespace GARVIDEX.GARVIRA.Stubs.Server
             Program.Reply(context, 200, "text/xml; charset=utf-8", body.ToString().Replace("utf-16", "utf-8"));
         }
     }
+
+    /// <summary>The reply of the upload and updater services' report calls.</summary>
+    public class Response
+    {
+        public ResponseStatus Status { get; set; }
+        public string Message { get; set; }
+    }
+
+    public enum ResponseStatus
+    {
+        Success,
+        DuplicateRecord,
+        Failed
+    }
 }

@@ -64,18 +64,5 @@ namespace GARVIDEX.GARVIRA.Stubs.Server
             public string Messages { get; set; }
             public DateTime FailedDateTime { get; set; }
         }
-
-        public class Response
-        {
-            public ResponseStatus Status { get; set; }
-            public string Message { get; set; }
-        }
-
-        public enum ResponseStatus
-        {
-            Success,
-            DuplicateRecord,
-            Failed
-        }
     }
 }

@@ -254,18 +254,5 @@ namespace GARVIDEX.GARVIRA.Stubs.Server
             public int? FinalQuantity { get; set; }
             public int? ReasonCode { get; set; }
         }
-
-        public class Response
-        {
-            public ResponseStatus Status { get; set; }
-            public string Message { get; set; }
-        }
-
-        public enum ResponseStatus
-        {
-            Success,
-            DuplicateRecord,
-            Failed
-        }
     }
 }
