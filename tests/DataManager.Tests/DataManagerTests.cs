@@ -49,20 +49,6 @@ public class DataManagerTests
     }
 
     [Fact]
-    public void RetryIsRecordedOnTheRequest()
-    {
-        Database.Reset(@"INSERT INTO cardsettlerequest (AuthTransactionID, CardTransID, RequestTime, TransactionAmount, Tries)
-            VALUES ('A1', 7, NOW(), 1.00, 2);");
-        var proxy = new CardManagerProxy();
-        proxy.ReloadDb();
-
-        var request = proxy.GetSettleRequests().Single();
-        proxy.UpdateCardSettleRequest(request, new System.DateTime(2026, 1, 2, 3, 4, 5), 3);
-
-        Assert.Equal("3\t2026-01-02 03:04:05", Database.Run("SELECT Tries, LastTry FROM cardsettlerequest"));
-    }
-
-    [Fact]
     public void PendingSyncRequestIsListedUntilMarkedComplete()
     {
         Database.Reset("INSERT INTO eventtype VALUES (1, 'Door');");

@@ -12,12 +12,12 @@ using Xunit;
 /// MainProcessor with the program's Notifier, as ServiceController joins them, against MariaDB,
 /// the stand-in server on port 8094 and a copy of db/samples/update in /tmp/VersionUpdater.Tests.
 /// </summary>
-public class MainProcessorTests
+public class VersionUpdaterTests
 {
     private const string Dir = "/tmp/VersionUpdater.Tests";
     private static readonly UpdaterService Server;
 
-    static MainProcessorTests()
+    static VersionUpdaterTests()
     {
         // Mono's settings provider does not read a test assembly's config file: the folders and
         // the stand-in's address are set here instead.
@@ -65,7 +65,7 @@ public class MainProcessorTests
     }
 
     [Fact]
-    public void Process_AppliesTheUpdateAndReportsItCompleted()
+    public void ExtractedUpdateIsAppliedAndReportedCompleted()
     {
         var (handler, processor) = Start(7, 7);
 
@@ -84,7 +84,7 @@ public class MainProcessorTests
     }
 
     [Fact]
-    public void Process_ReportsAFailingScriptAndLeavesTheUpdate()
+    public void FailingScriptIsReportedAndTheUpdateLeftInPlace()
     {
         var (handler, processor) = Start(9, 9, "UPDATE nosuchtable SET x = 1;");
 
@@ -98,7 +98,7 @@ public class MainProcessorTests
     }
 
     [Fact]
-    public void Process_RetriesACompletedReportTheServerDidNotTake()
+    public void CompletedReportTheServerDidNotTakeIsSentAgain()
     {
         var (handler, processor) = Start(8, 0);
 
