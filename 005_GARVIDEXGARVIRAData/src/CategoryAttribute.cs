@@ -127,6 +127,7 @@ namespace GARVIDEX.GARVIRA.Data
         Attribute previousValue = this._attribute.Entity;
         if (((object)previousValue != (object)value))
         {
+          this.SendPropertyChanging();
           if ((previousValue != null))
           {
             // Clear the reference before Remove so that, if the collection's remove handler sets
@@ -139,8 +140,7 @@ namespace GARVIDEX.GARVIRA.Data
           if ((value != null))
           {
             value.CategoryAttributes.Add(this);
-            // The key is written straight to the field, skipping SendPropertyChanging/Changed, so
-            // listeners hear no AttributeID change when the link moves.
+            // The key is written straight to the field; the change is announced as Attribute.
             this._attributeID = value.AttributeID;
           }
           else
@@ -149,6 +149,7 @@ namespace GARVIDEX.GARVIRA.Data
             // has ID 0.
             this._attributeID = default(int);
           }
+          this.SendPropertyChanged("Attribute");
         }
       }
 		}
@@ -166,6 +167,7 @@ namespace GARVIDEX.GARVIRA.Data
         ProductCategory previousValue = this._productCategory.Entity;
         if (((object)previousValue != (object)value))
         {
+          this.SendPropertyChanging();
           if ((previousValue != null))
           {
             // Same order as Attribute: drop the reference first, then leave the old category's
@@ -177,13 +179,15 @@ namespace GARVIDEX.GARVIRA.Data
           if ((value != null))
           {
             value.CategoryAttributes.Add(this);
-            // CategoryID takes the category's ProductCategoryID with no change events raised.
+            // CategoryID takes the category's ProductCategoryID; the change is announced as
+            // ProductCategory.
             this._categoryID = value.ProductCategoryID;
           }
           else
           {
             this._categoryID = default(int);
           }
+          this.SendPropertyChanged("ProductCategory");
         }
       }
 		}

@@ -181,6 +181,7 @@ namespace GARVIDEX.GARVIRA.Data {
 				// Attach and Detach callbacks in CouponType nothing to change, so the two setters
 				// do not call each other endlessly.
 				if ((this._couponType.Entity != value)) {
+					this.SendPropertyChanging();
 					if ((previousValue != null)) {
 						this._couponType.Entity = null;
 						previousValue.Coupons.Remove(this);
@@ -189,13 +190,14 @@ namespace GARVIDEX.GARVIRA.Data {
 					if ((value != null)) {
 						value.Coupons.Add(this);
 						// The key is written to the field directly, skipping the foreign-key
-						// exception and raising no CouponTypeID notifications.
+						// exception; the change is announced as CouponType.
 						this._couponTypeID = value.CouponTypeID;
 					}
 					else {
 						// With no type, the key falls back to 0.
 						this._couponTypeID = default(int);
 					}
+					this.SendPropertyChanged("CouponType");
 				}
 			}
 		}

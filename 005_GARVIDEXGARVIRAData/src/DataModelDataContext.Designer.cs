@@ -525,6 +525,9 @@ end", (tableName ?? "").Replace("`", "``"), (columnName ?? "").Replace("`", "``"
             info.WorkingDirectory = pWorkingDirectory;
 
             System.Diagnostics.Process process = System.Diagnostics.Process.Start(info);
+            // The output is drained in the background so that the script cannot block on a full
+            // pipe while the error output is read below.
+            process.BeginOutputReadLine();
 
             process.StandardInput.WriteLine(pSetPath);
             process.StandardInput.WriteLine(pCommand);

@@ -1387,29 +1387,33 @@ namespace GARVIDEX.GARVIRA.DataDownloader
 
                 // GetResponse throws WebException for HTTP error statuses, so the copy loop below
                 // only runs for a successful response.
-                var webResponse = myWebRequest.GetResponse();
-                var reader = webResponse.GetResponseStream();
-                const int BUFF_SIZE = 2048;
-                var readBuff = new Byte[BUFF_SIZE];
-                // FileMode.Create truncates any existing file of the same name in temp.
-                var saveFile = new FileStream(pPath, FileMode.Create);
-
-                Log.Info("                     Writing file to [" + pPath + "]");
-                Debug.Assert(reader != null, "reader != null");
-                // Read returns 0 only at end of stream, so this loop copies the whole body in
-                // chunks of at most 2048 bytes.
-                var readCount = reader.Read(readBuff, 0, BUFF_SIZE);
-
-                while (readCount > 0)
+                using (var webResponse = myWebRequest.GetResponse())
+                using (var reader = webResponse.GetResponseStream())
                 {
-                    saveFile.Write(readBuff,0,readCount);
-                    readCount = reader.Read(readBuff, 0, BUFF_SIZE);
-                }
+                    const int BUFF_SIZE = 2048;
+                    var readBuff = new Byte[BUFF_SIZE];
+                    // FileMode.Create truncates any existing file of the same name in temp.
+                    using (var saveFile = new FileStream(pPath, FileMode.Create))
+                    {
+                        Log.Info("                     Writing file to [" + pPath + "]");
+                        Debug.Assert(reader != null, "reader != null");
+                        // Read returns 0 only at end of stream, so this loop copies the whole
+                        // body in chunks of at most 2048 bytes.
+                        var readCount = reader.Read(readBuff, 0, BUFF_SIZE);
 
-                // The streams are closed only on the success path.
-                reader.Close();
-                saveFile.Close();
-                webResponse.Close();
+                        while (readCount > 0)
+                        {
+                            saveFile.Write(readBuff,0,readCount);
+                            readCount = reader.Read(readBuff, 0, BUFF_SIZE);
+                        }
+
+                        // The streams are closed here on success, and by the using blocks on a
+                        // failure.
+                        reader.Close();
+                        saveFile.Close();
+                        webResponse.Close();
+                    }
+                }
                 #endregion
                 return true;
             }

@@ -597,9 +597,9 @@ namespace GARVIDEX.GARVIRA.DataUploader
                 {
                     // Each request reads its coil through its own data context, so every request
                     // sees the coil's current row.
-                    DataModelDataContext db = new DataModelDataContext();
-
-                    Coil coil = (from c in db.Coils
+                    Coil coil;
+                    using (DataModelDataContext db = new DataModelDataContext())
+                        coil = (from c in db.Coils
                              where c.CoilID == syncRequest.RecordID
                              select c).FirstOrDefault();
 

@@ -47,8 +47,8 @@ namespace GARVIDEX.GARVIRA.DataUploader.VmsWeb
         private void FixupNextSalesTranNumber()
         {
             int highestNum = _uploaderSvc.GetHighestSalesTransactionNumber(MachineSerialNo);
-            var context = new DataModelDataContext();
-            context.CorrectAutoIncrement("salestransaction", "TransID", highestNum + 1);
+            using (var context = new DataModelDataContext())
+                context.CorrectAutoIncrement("salestransaction", "TransID", highestNum + 1);
         }
 
         /// <summary>
@@ -57,8 +57,8 @@ namespace GARVIDEX.GARVIRA.DataUploader.VmsWeb
         private void FixupNextCardTranNumber()
         {
             int highestNum = _uploaderSvc.GetHighestCardTransactionNumber(MachineSerialNo);
-            var context = new DataModelDataContext();
-            context.CorrectAutoIncrement("cardtransaction", "CardTransID", highestNum + 1);            
+            using (var context = new DataModelDataContext())
+                context.CorrectAutoIncrement("cardtransaction", "CardTransID", highestNum + 1);
         }
 
         /// <summary>
@@ -67,8 +67,8 @@ namespace GARVIDEX.GARVIRA.DataUploader.VmsWeb
         private void FixupNextSettleTranNumber()
         {
             int highestNum = _uploaderSvc.GetHighestSettleTransactionNumber(MachineSerialNo);
-            var context = new DataModelDataContext();
-            context.CorrectAutoIncrement("cardsettletransaction", "CardSettleTransID", highestNum + 1);            
+            using (var context = new DataModelDataContext())
+                context.CorrectAutoIncrement("cardsettletransaction", "CardSettleTransID", highestNum + 1);
         }
 
         public override UploadingResponse UploadCardTransaction(CardTransaction pCardTransaction)

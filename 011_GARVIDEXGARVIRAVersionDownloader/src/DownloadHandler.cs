@@ -436,7 +436,14 @@ namespace GARVIDEX.GARVIRA.VersionDownloader
             var mc = new ManagementObject(@"root\CIMV2", "Win32_ComputerSystem.Name='" + Environment.MachineName + "'", null);
             ManagementBaseObject inParams = mc.GetMethodParameters("Rename");
             inParams["Name"] = pName;
-            mc.InvokeMethod("Rename", inParams, null);
+            ManagementBaseObject outParams = mc.InvokeMethod("Rename", inParams, null);
+            uint returnValue = Convert.ToUInt32(outParams["ReturnValue"]);
+            if (returnValue != 0)
+            {
+                // The serial number is cleared so that it is asked for, and the rename tried, again.
+                SetMachineSetting(_keyMachineSerialNumber, "");
+                throw new Exception("Renaming the computer to '" + pName + "' failed with code " + returnValue + ".");
+            }
             _log.Info("                         Changed computer name to '" + _machineSerialNo + "'.");
             _log.Info("                             Restarting PC to change computer name.");
             Console.WriteLine("Changed computer name to '" + _machineSerialNo + "'.");

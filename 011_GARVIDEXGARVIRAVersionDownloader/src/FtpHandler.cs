@@ -108,10 +108,9 @@ namespace GARVIDEX.GARVIRA.VersionDownloader
             const int bufferSize = 2048;
             var buffer = new byte[bufferSize];
 
-            FileStream fileStream = file.OpenRead();
+            using (FileStream fileStream = file.OpenRead())
+            using (Stream ftpStream = _ftp.GetRequestStream())
             {
-                Stream ftpStream = _ftp.GetRequestStream();
-
                 int bytesRead = fileStream.Read(buffer, 0, bufferSize);
                 while (bytesRead > 0)
                 {

@@ -275,6 +275,8 @@ namespace GARVIDEX.GARVIRA.VersionDownloader
 
             if (!pChecksum.Equals(hash))
             {
+                // Deleted so that the next try downloads the file whole instead of resuming it.
+                File.Delete(pFilePath);
                 throw new Exception("File [" + pFilePath + "] is possibly corrupt. File checksum doesn't match.");
             }
         }
@@ -332,6 +334,8 @@ namespace GARVIDEX.GARVIRA.VersionDownloader
             catch (Exception ex)
             {
                 _log.Error(ex.InnerException + ":" + ex.Message + ":" + ex.Source + ")!!!!!!",ex);
+                // Rethrown so that the update is reported failed and not recorded.
+                throw;
             }
             finally
             {

@@ -240,9 +240,9 @@ namespace GARVIDEX.GARVIRA.VersionUpdater
 
                                 piProcess.StartInfo.WorkingDirectory = directory + "/";
 
-                                // Output is redirected but reading is never started, so the data
-                                // handlers never fire and a script that writes a lot can block on
-                                // a full pipe.
+                                // Output is redirected and read in the background after the
+                                // start, through the data handlers, so a script that writes a lot
+                                // cannot block on a full pipe.
                                 piProcess.StartInfo.RedirectStandardOutput = true;
                                 piProcess.StartInfo.RedirectStandardError = true;
 
@@ -251,6 +251,8 @@ namespace GARVIDEX.GARVIRA.VersionUpdater
                                 piProcess.ErrorDataReceived += proc_ErrorDataRecived;
 
                                 piProcess.Start();
+                                piProcess.BeginOutputReadLine();
+                                piProcess.BeginErrorReadLine();
 
                                 var waitCount = 1;
                                 var runTime = _handler.PiScriptsDefaultRuntime;
@@ -299,8 +301,8 @@ namespace GARVIDEX.GARVIRA.VersionUpdater
                                 {
                                     var exitCode = piProcess.ExitCode;
                                     _log.Info("Process Responding. exit code:" + exitCode);
-                                    // Exit codes not listed here, including any other failure
-                                    // code, fall through and count as success.
+                                    // Any exit code other than OK is a failure and aborts the
+                                    // update.
                                     switch ((ScriptExitCodes)exitCode)
                                     {
                                         case ScriptExitCodes.OK:
@@ -312,6 +314,9 @@ namespace GARVIDEX.GARVIRA.VersionUpdater
                                         case ScriptExitCodes.SCRIPT_NOT_FOUND:
                                             _log.Error("Exit with Script Not Found");
                                             throw new Exception("Exit with Script Not Found Error");
+                                        default:
+                                            _log.Error("Exit with Error Code " + exitCode);
+                                            throw new Exception("Exit with Error Code " + exitCode);
                                     }
                                 }
                                 else
@@ -324,9 +329,9 @@ namespace GARVIDEX.GARVIRA.VersionUpdater
 
                                 }
 
-                                // Blocks until the Exited event clears the flag; if events are not
-                                // enabled this loop never ends.
-                                while (_isRunning)
+                                // Blocks until the Exited event clears the flag; with events not
+                                // enabled there is no such event, and the exit seen above is enough.
+                                while (_isRunning && bEnableRaisingEvents)
                                 {
                                     System.Threading.Thread.Sleep(500);
                                 }

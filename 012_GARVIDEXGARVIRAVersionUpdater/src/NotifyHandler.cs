@@ -90,9 +90,11 @@ namespace GARVIDEX.GARVIRA.VersionUpdater
         public void InitializeHandler()
         {
             Log.Enter("    InitializeHandler()");
-            // The data manager is created before the subclass's Initialize runs. Any Process or
-            // Fetch call made before InitializeHandler throws NullReferenceException.
+            // The data manager is created, and the machine serial number read, before the
+            // subclass's Initialize runs. Any Process or Fetch call made before InitializeHandler
+            // throws NullReferenceException.
             _dataMgr = new DataManagerProxy();
+            FetchMachineSettings();
             Initialize();
 
 

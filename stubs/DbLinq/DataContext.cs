@@ -363,7 +363,8 @@ namespace DbLinq.Data.Linq
 
         /// <summary>
         /// Writes the queued inserts (in the order queued), the changed tracked rows, then the
-        /// queued deletes (in the order queued), in one transaction.
+        /// queued deletes (in the order queued), in one transaction: the ambient
+        /// System.Transactions one when there is one (the connection enlists in it), else its own.
         /// </summary>
         public void SubmitChanges()
         {
@@ -385,7 +386,7 @@ namespace DbLinq.Data.Linq
 
             WithConnection(() =>
             {
-                using (IDbTransaction transaction = Connection.BeginTransaction())
+                using (IDbTransaction transaction = System.Transactions.Transaction.Current == null ? Connection.BeginTransaction() : null)
                 {
                     try
                     {
@@ -395,11 +396,12 @@ namespace DbLinq.Data.Linq
                             Update(update.Key, update.Value, transaction);
                         foreach (object entity in _deletes)
                             Delete(entity, transaction);
-                        transaction.Commit();
+                        if (transaction != null)
+                            transaction.Commit();
                     }
                     catch
                     {
-                        try { transaction.Rollback(); } catch { }
+                        try { if (transaction != null) transaction.Rollback(); } catch { }
                         throw;
                     }
                 }

@@ -34,7 +34,7 @@ namespace GARVIDEX.GARVIRA.Stubs.Server
             else if (string.IsNullOrEmpty(transactionId))
                 reply = "ResponseMessage=MISSING TRANSACTIONID";
             else if (!new List<string>((merchants ?? "").Split(';')).Contains(merchant)
-                     || !decimal.TryParse(query["TransactionAmount"], NumberStyles.Number, CultureInfo.InvariantCulture, out amount)
+                     || !decimal.TryParse(query["TransactionAmount"], NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out amount)
                      || amount <= 0)
                 reply = "TransactionID=" + transactionId + "&ResponseMessage=DECLINED";
             else if (_settled.ContainsKey(query["MerchantID"] + ":" + transactionId))

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using GARVIDEX.GARVIRA.CardSettler;
 using GARVIDEX.GARVIRA.Data.Manager;
@@ -50,6 +51,21 @@ public class CardSettlerTests
 
         Assert.Equal("0\t1\tS00000001\tM1\n0\t0\tM1\tM1\n0\t0\tM2\tM2", rows);
         Assert.Equal("3", Database.Run("SELECT COUNT(*) FROM viewsynctodo WHERE RecordTypeID = 3"));
+    }
+
+    [Fact]
+    public void MeritusSendsTheAmountWithAPointWhateverTheCulture()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.StartsWith("0\t1\tS", Settle(new Meritus.Settler(), "('M3', 1, NOW(), 12.50, 0, NULL)"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GARVIDEX.GARVIRA.Data;
 using GARVIDEX.GARVIRA.Data.Manager;
@@ -93,5 +94,52 @@ public class DataManagerTests
         Assert.True(data.UpdateProduct(new Product { ProductID = 5, ProductName = "Mint gum", Moniker = "gum", Price = 1.50m, DropShipID = 2 }));
 
         Assert.Equal("5\tMint gum\t1.50\t2", Database.Run("SELECT productID, productName, price, dropShipID FROM product"));
+    }
+
+    [Fact]
+    public void AttributesAndGroupMembersStayWhenTheirReplacementFails()
+    {
+        Database.Reset(@"INSERT INTO productattribute VALUES (1, 10, 5, 'red');
+            INSERT INTO productgroup VALUES (3, 1.00, 30, 5);");
+        var data = new DataManagerProxy();
+        data.ReloadDb();
+
+        // Two new rows with one key: the insert fails.
+        Assert.False(data.UpdateProductAttributes(new List<ProductAttribute>
+        {
+            new ProductAttribute { ProductAttributeID = 11, AttributeID = 1, ProductID = 5, Value = "blue" },
+            new ProductAttribute { ProductAttributeID = 11, AttributeID = 2, ProductID = 5, Value = "big" }
+        }, 5));
+        Assert.False(data.UpdateGroupProducts(new List<ProductGroup>
+        {
+            new ProductGroup { ProductGroupID = 31, GroupID = 3, ProductID = 6, Price = 2.00m },
+            new ProductGroup { ProductGroupID = 31, GroupID = 3, ProductID = 7, Price = 2.00m }
+        }, 3));
+
+        Assert.Equal("10\tred", Database.Run("SELECT productAttributeID, value FROM productattribute"));
+        Assert.Equal("30\t5", Database.Run("SELECT productGroupID, productID FROM productgroup"));
+
+        Assert.True(data.UpdateGroupProducts(new List<ProductGroup> { new ProductGroup { ProductGroupID = 30, GroupID = 3, ProductID = 6, Price = 2.00m } }, 3));
+        Assert.Equal("30\t6", Database.Run("SELECT productGroupID, productID FROM productgroup"));
+    }
+
+    [Fact]
+    public void ForeignKeyAssociationsAnnounceTheirChange()
+    {
+        var changed = new List<string>();
+        var categoryAttribute = new CategoryAttribute();
+        var coupon = new Coupon();
+        categoryAttribute.PropertyChanging += (s, e) => changed.Add("changing");
+        categoryAttribute.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+        coupon.PropertyChanging += (s, e) => changed.Add("changing");
+        coupon.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+        categoryAttribute.Attribute = new Attribute { AttributeID = 4 };
+        categoryAttribute.ProductCategory = new ProductCategory { ProductCategoryID = 2 };
+        coupon.CouponType = new CouponType { CouponTypeID = 3 };
+
+        Assert.Equal(new[] { "changing", "Attribute", "changing", "ProductCategory", "changing", "CouponType" }, changed);
+        Assert.Equal(4, categoryAttribute.AttributeID);
+        Assert.Equal(3, coupon.CouponTypeID);
     }
 }

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Threading;
+using System.Threading.Tasks;
 using GARVIDEX.GARVIRA.Stubs.Server;
 using GARVIDEX.GARVIRA.VersionDownloader;
 using GARVIDEX.GARVIRA.VersionDownloader.VmsWeb;
@@ -148,6 +149,44 @@ public class VersionDownloaderTests : IClassFixture<VersionDownloaderTests.Serve
 
         Assert.False(File.Exists(Local + "/outside.txt"));
         Assert.Empty(Directory.GetFileSystemEntries(Local + "/Updates"));
+        Assert.Contains(_servers.Updater.DownloadsFailed, f => f.VersionUpdateID == 3 && f.Messages.Contains("points outside"));
+        Assert.DoesNotContain(_servers.Updater.DownloadsCompleted, c => c.VersionUpdateID == 3);
+        Assert.Equal("", Settings());
+    }
+
+    [Fact]
+    public void PackageThatFailedItsChecksumIsDownloadedWholeNextTime()
+    {
+        File.Copy(Base + "/ftp/core.zip", Base + "/ftp/again.zip", true);
+        Offer(6, "again.zip", null);
+        byte[] good = File.ReadAllBytes(Base + "/ftp/again.zip");
+        byte[] broken = (byte[])good.Clone();
+        broken[broken.Length / 2] ^= 0xFF;
+        File.WriteAllBytes(Base + "/ftp/again.zip", broken);
+        var handler = new Downloader();
+        handler.InitializeHandler();
+        var processor = new MainProcessor(handler);
+
+        processor.Process();
+        File.WriteAllBytes(Base + "/ftp/again.zip", good);
+        processor.Process();
+
+        Assert.Contains(_servers.Updater.DownloadsFailed, f => f.VersionUpdateID == 6);
+        Assert.Contains(_servers.Updater.DownloadsCompleted, c => c.VersionUpdateID == 6);
+        Assert.Equal("core.zip content", File.ReadAllText(Local + "/Updates/GARVIRA.Core.txt"));
+    }
+
+    [Fact]
+    public void SerialNumberPromptEndsWhenTheConsoleInputEnds()
+    {
+        Database.Run("DELETE FROM machinesettings WHERE _key = 'MachineSerialNumber';");
+        Console.SetIn(new StringReader(""));
+        var handler = new Downloader();
+        handler.InitializeHandler();
+
+        Task run = Task.Run(() => handler.DownloadUpdate());
+
+        Assert.True(((IAsyncResult)run).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(30)));
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using GARVIDEX.GARVIRA.Data.Manager;
 using GARVIDEX.GARVIRA.Stubs.Server;
 using GARVIDEX.GARVIRA.VersionUpdater;
@@ -112,5 +113,30 @@ public class VersionUpdaterTests
 
         Assert.False(handler.IsWaitingForReportingUpdateCompleted);
         Assert.Contains(Server.UpdatesCompleted, c => c.GARVIRAMachineUpdateID == 8);
+    }
+
+    [Fact]
+    public void ScriptsThatPrintMuchRunToTheEndWithOrWithoutExitEvents()
+    {
+        var settings = GARVIDEX.GARVIRA.VersionUpdater.VmsWeb.Properties.Settings.Default;
+        try
+        {
+            foreach (bool events in new[] { true, false })
+            {
+                settings["EnableRaisingEvents"] = events;
+                var (handler, processor) = Start(7, 7, "SELECT REPEAT('x', 200000);");
+                // More output than a pipe holds; the name gives the script 20 s.
+                File.WriteAllText(Dir + "/Updates/PiScripts/much_output_20000.sh", "seq 1 200000\necho ran >> ../much-output.log\n");
+
+                Assert.True(Task.Run(() => processor.Process()).Wait(TimeSpan.FromSeconds(60)));
+
+                Assert.False(processor.IsProcessFailed);
+                Assert.True(File.Exists(Dir + "/GARVIRA/much-output.log"));
+            }
+        }
+        finally
+        {
+            settings["EnableRaisingEvents"] = true;
+        }
     }
 }

@@ -2,6 +2,7 @@ using GARVIDEX.GARVIRA.CardSettler.Data;
 using log4net.Ext.GARVIDEX;
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Reflection;
@@ -23,17 +24,17 @@ namespace GARVIDEX.GARVIRA.CardSettler.Meritus
             SettleResponse response = new SettleResponse();
             Log.Info("                 SettleTransaction()");
             string requestString = Properties.Settings.Default.GatewayUrl + "?TransactionType=CreditCardSettle&";
-            requestString += "MerchantID=" + CcMerchantId + "&";
-            requestString += "MerchantKey=" + CcMerchantKey + "&";
-            requestString += "TransactionAmount=" + transactionAmount + "&";
-            requestString += "ClerkID=" + ClerkId + "&";
-            requestString += "TransactionID=" + authTransactionId;
+            requestString += "MerchantID=" + WebUtility.UrlEncode(CcMerchantId) + "&";
+            requestString += "MerchantKey=" + WebUtility.UrlEncode(CcMerchantKey) + "&";
+            requestString += "TransactionAmount=" + transactionAmount.ToString(CultureInfo.InvariantCulture) + "&";
+            requestString += "ClerkID=" + WebUtility.UrlEncode(ClerkId) + "&";
+            requestString += "TransactionID=" + WebUtility.UrlEncode(authTransactionId);
 
             String responseString = "";
 
             // The merchant key is masked before logging. The merchant ID, clerk ID, amount and
             // transaction ID are logged as they are.
-            Log.Info("                     RequestString: " + requestString.Replace("MerchantKey=" + CcMerchantKey, "MerchantKey=****"));
+            Log.Info("                     RequestString: " + requestString.Replace("MerchantKey=" + WebUtility.UrlEncode(CcMerchantKey), "MerchantKey=****"));
 
             HttpWebRequest req = null;
             HttpWebResponse rsp = null;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Transactions;
 using GARVIDEX.GARVIRA.Data.Manager.IManagers;
 using log4net;
 using log4net.Ext.GARVIDEX;
@@ -223,15 +224,19 @@ namespace GARVIDEX.GARVIRA.Data.Manager.Managers
             try
             {
                 // The delete runs through a context method and is not queued, so it is applied
-                // before any insert is submitted. If the insert fails, the product is left with no
-                // attributes.
-                int deleted = DeleteProductAttributes(productId);
-                Log.Info("                 [" + deleted + "] Record(s) deleted from Product Attribute Table");
+                // before any insert is submitted. Both run in one transaction: if the insert fails,
+                // the delete is rolled back and the product keeps its attributes.
+                using (var scope = new TransactionScope())
+                {
+                    int deleted = DeleteProductAttributes(productId);
+                    Log.Info("                 [" + deleted + "] Record(s) deleted from Product Attribute Table");
 
-                // Each item must carry productId itself; it is not set here. An empty list leaves
-                // the product with no attributes.
-                InsertProductAttributes(listProductAttributes);
-                ContextHelper.SubmitChanges();
+                    // Each item must carry productId itself; it is not set here. An empty list
+                    // leaves the product with no attributes.
+                    InsertProductAttributes(listProductAttributes);
+                    ContextHelper.SubmitChanges();
+                    scope.Complete();
+                }
                 // This count is the list size, not a row count read back from the table.
                 Log.Info("                 [" + listProductAttributes.Count + "] Record(s) inserted into Product Attribute Table");
                 return (true);
@@ -254,13 +259,17 @@ namespace GARVIDEX.GARVIRA.Data.Manager.Managers
             Log.Enter("                UpdateProductOverrideAttributes()");
             try
             {
-                // Delete first, then insert: if SubmitChanges fails, the old links are already
-                // gone.
-                int deleted = DeleteProductOverrideAttributes(productOverrideId);
-                Log.Info("                 [" + deleted + "] Record(s) deleted from Product Override Attribute Table");
+                // Delete first, then insert, in one transaction: if SubmitChanges fails, the
+                // delete is rolled back and the old links stay.
+                using (var scope = new TransactionScope())
+                {
+                    int deleted = DeleteProductOverrideAttributes(productOverrideId);
+                    Log.Info("                 [" + deleted + "] Record(s) deleted from Product Override Attribute Table");
 
-                InsertProductOverrideAttributes(listProductOverrideAttributes);
-                ContextHelper.SubmitChanges();
+                    InsertProductOverrideAttributes(listProductOverrideAttributes);
+                    ContextHelper.SubmitChanges();
+                    scope.Complete();
+                }
                 Log.Info("                 [" + listProductOverrideAttributes.Count + "] Record(s) inserted into Product Override Attribute Table");
                 return (true);
             }
@@ -288,13 +297,17 @@ namespace GARVIDEX.GARVIRA.Data.Manager.Managers
             Log.Enter("                UpdateGroupProducts()");
             try
             {
-                // The old group rows are removed before the new ones are queued. A failed insert
-                // leaves the group empty, and the method returns false.
-                int deleted = DeleteGroupProducts(groupId);
-                Log.Info("                 [" + deleted + "] Record(s) deleted from Product Group Table");
+                // The old group rows are removed before the new ones are queued, in one
+                // transaction: a failed insert rolls the delete back, and the method returns false.
+                using (var scope = new TransactionScope())
+                {
+                    int deleted = DeleteGroupProducts(groupId);
+                    Log.Info("                 [" + deleted + "] Record(s) deleted from Product Group Table");
 
-                InsertGroupProducts(listGroupProducts);
-                ContextHelper.SubmitChanges();
+                    InsertGroupProducts(listGroupProducts);
+                    ContextHelper.SubmitChanges();
+                    scope.Complete();
+                }
                 Log.Info("                 [" + listGroupProducts.Count + "] Record(s) inserted into Product Group Table");
                 return (true);
             }
