@@ -1,6 +1,6 @@
 -- Schema of database `garvira` (MariaDB 10.11), loaded by db/start into an empty database:
 --   mysql -uroot garvira < db/garvira.sql
--- One table per mapped entity class of 005_GARVIDEXGARVIRAData/src (column names, DbType,
+-- One table per mapped entity class of GARVIDEX.GARVIRA.Data (column names, DbType,
 -- NOT NULL from CanBeNull=false, PRIMARY KEY from IsPrimaryKey, AUTO_INCREMENT from
 -- IsDbGenerated), the view viewsynctodo, the routines DataModelDataContext calls and the
 -- fixed rows of recordtype and eventtype. No foreign keys on purpose (the downloader inserts

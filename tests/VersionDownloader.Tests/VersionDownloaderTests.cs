@@ -36,7 +36,7 @@ public class VersionDownloaderTests : IClassFixture<VersionDownloaderTests.Serve
             Zip("custom.zip", "custom/Media/custom.txt");
             Zip("evil.zip", "evil/../outside.txt");
             // Mono's settings provider does not read a test assembly's config file: the folders and
-            // the stand-in's address (013's Settings, internal to it) are set here instead.
+            // the stand-in's address (VersionUpdater.VmsWeb's Settings, internal to it) are set here instead.
             var settings = GARVIDEX.GARVIRA.VersionDownloader.VmsWeb.Properties.Settings.Default;
             settings["CorePathToDownload"] = Local + "/Download/Core";
             settings["CustomPathToDownload"] = Local + "/Download/Custom";
