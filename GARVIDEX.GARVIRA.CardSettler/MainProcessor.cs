@@ -18,11 +18,6 @@ namespace GARVIDEX.GARVIRA.CardSettler
     /// </summary>
     internal class MainProcessor
     {
-        /// <summary>
-        /// Raised only when a processor failure reaches the retry limit.
-        /// </summary>
-        private const int SettlementFailedEventType = 4009;
-
         private CardManagerProxy _cardMgr;
         private SettlementHandler _handler;        
 
@@ -71,10 +66,10 @@ namespace GARVIDEX.GARVIRA.CardSettler
                 CCProcessorMode.Production : CCProcessorMode.Certification;
             Log.Info("              CCProcessorMode [" + _handler.CcProcessorMode + "]");
 
-            MachineSetting settleTimeoutStr = machineSettings.SingleOrDefault(p => p.Key == "CCProcessorTimeout");
+            MachineSetting settleTimeout = machineSettings.SingleOrDefault(p => p.Key == "CCProcessorTimeout");
             // A missing or blank value gives 90. A non-numeric value makes int.Parse throw and
             // stops startup.
-            _handler.CcProcessorTimeout = (settleTimeoutStr != null && !settleTimeoutStr.Value.Trim().Equals(string.Empty) ?
+            _handler.CcProcessorTimeout = (settleTimeout != null && !settleTimeout.Value.Trim().Equals(string.Empty) ?
                 int.Parse(machineSettings.Single(p => p.Key == "CCProcessorTimeout").Value) : 90);
 
 
@@ -235,7 +230,7 @@ namespace GARVIDEX.GARVIRA.CardSettler
                                 continue;
                             }
 
-                            _cardMgr.AddEvent((DataModelDataContext.VMSEventType)SettlementFailedEventType,
+                            _cardMgr.AddEvent(DataModelDataContext.VMSEventType.CC_SETTLE_PERMAFAIL,
                                 String.Format("Perm Fail {0}", settleResponse.SettleTransactionId));
 
                             // A permanent failure falls through and is recorded as not approved,
