@@ -16,7 +16,7 @@ namespace GARVIDEX.GARVIRA.CardSettler.Meritus
 
             Log.Enter("!!! Starting GARVIDEX.GARVIRA.CardSettler.Meritus !!!");
 
-            ServiceController mainThread = new ServiceController(new Settler());
+            new ServiceController(new Settler());
 
             Log.Exit("!!! Ending GARVIDEX.GARVIRA.CardSettler.Meritus !!!");        
         }    

@@ -56,8 +56,7 @@ namespace GARVIDEX.GARVIRA.CardSettler.Meritus
                         int count = readStream.Read(read, 0, 256);
                         while (count > 0)
                         {
-                            String partialResponseStr = new String(read, 0, count);
-                            responseString = responseString + partialResponseStr;
+                            responseString = responseString + new String(read, 0, count);
                             count = readStream.Read(read, 0, 256);
                         }
                         rsp.Close();
