@@ -13,7 +13,7 @@ namespace GARVIDEX.GARVIRA.CardSettler.Payflow
 
             log.Enter("!!! Starting GARVIDEX.GARVIRA.CardSettler.Payflow !!!");
 
-            var controller = new ServiceController(new Settler());
+            new ServiceController(new Settler());
 
             log.Exit("!!! Ending GARVIDEX.GARVIRA.CardSettler.Payflow !!!");
         }
