@@ -45,11 +45,9 @@ namespace GARVIDEX.GARVIRA.CardSettler.TransFirst
 
             try
             {
-                var tid = authTransactionId;
-
                 //Settle the transaction
-                SettlementStatus tfResult = _tf.Settle(tid, (uint)(transactionAmount * 100));
-                Log.InfoFormat("                 Settlement [{0}] Amount: {1} Status: {2}", tid, transactionAmount, tfResult);
+                SettlementStatus tfResult = _tf.Settle(authTransactionId, (uint)(transactionAmount * 100));
+                Log.InfoFormat("                 Settlement [{0}] Amount: {1} Status: {2}", authTransactionId, transactionAmount, tfResult);
                 switch (tfResult)
                 {
                     case SettlementStatus.SettlementOk:
@@ -61,7 +59,7 @@ namespace GARVIDEX.GARVIRA.CardSettler.TransFirst
                             try
                             {
                                 //Void the settlement
-                                if (_tf.VoidSettlement(tid) != VoidSettlementStatus.VoidSettlementOk)
+                                if (_tf.VoidSettlement(authTransactionId) != VoidSettlementStatus.VoidSettlementOk)
                                     Log.Error("                 Failed to void settlement. You must do it manually");
                             }
                             catch (Exception innerException)
