@@ -42,9 +42,9 @@ namespace GARVIDEX.GARVIRA.Data
 		
 		private string _productName;
 		
-		private string _skU;
+		private string _sku;
 		
-		private EntityRef<DropShipType> _dropsHipType = default(EntityRef<DropShipType>);
+		private EntityRef<DropShipType> _dropShipType = default(EntityRef<DropShipType>);
 		
 		private EntityRef<ProductCategory> _productCategory = default(EntityRef<ProductCategory>);
 
@@ -277,22 +277,22 @@ namespace GARVIDEX.GARVIRA.Data
 		}
 		
 		/// <summary>
-		/// The backing field _skU maps to column sku, which holds at most 32 characters.
+		/// The backing field _sku maps to column sku, which holds at most 32 characters.
 		/// </summary>
-		[Column(Storage="_skU", Name="sku", DbType="varchar(32)", AutoSync=AutoSync.Never)]
+		[Column(Storage="_sku", Name="sku", DbType="varchar(32)", AutoSync=AutoSync.Never)]
 		[DebuggerNonUserCode]
 		public string Sku
 		{
 			get
 			{
-				return this._skU;
+				return this._sku;
 			}
 			set
 			{
-				if ((this._skU != value))
+				if ((this._sku != value))
 				{
                     this.SendPropertyChanging();
-					this._skU = value;
+					this._sku = value;
 					this.SendPropertyChanged("Sku");
 				}
 			}
@@ -302,27 +302,27 @@ namespace GARVIDEX.GARVIRA.Data
 		/// Keeps both sides in step. The product leaves the old type's EffectiveProducts, joins the
 		/// new type's, and copies its TypeID into DropShipID.
 		/// </summary>
-		[Association(Storage="_dropsHipType", OtherKey="TypeID", ThisKey="DropShipID", Name="FK_effectiveproduct_dropShipID_dropshiptype_typeID", IsForeignKey=true)]
+		[Association(Storage="_dropShipType", OtherKey="TypeID", ThisKey="DropShipID", Name="FK_effectiveproduct_dropShipID_dropshiptype_typeID", IsForeignKey=true)]
 		[DebuggerNonUserCode]
 		public DropShipType DropShipType
 		{
 			get
 			{
-				return this._dropsHipType.Entity;
+				return this._dropShipType.Entity;
 			}
 			set
 			{
-				if ((this._dropsHipType.Entity != value))
+				if ((this._dropShipType.Entity != value))
 				{
-					if ((this._dropsHipType.Entity != null))
+					if ((this._dropShipType.Entity != null))
 					{
-						DropShipType previousValue = this._dropsHipType.Entity;
+						DropShipType previousValue = this._dropShipType.Entity;
 						// Cleared before Remove, so a detach callback that sets this property to
 						// null finds it already null and returns instead of recursing.
-						this._dropsHipType.Entity = null;
+						this._dropShipType.Entity = null;
 						previousValue.EffectiveProducts.Remove(this);
 					}
-					this._dropsHipType.Entity = value;
+					this._dropShipType.Entity = value;
 					if ((value != null))
 					{
 						// Entity is already set, so an attach callback that assigns value back

@@ -55,7 +55,7 @@ namespace GARVIDEX.GARVIRA.Data
 		
 		private string _productName;
 		
-		private string _skU;
+		private string _sku;
 		
 		private EntitySet<ProductAttribute> _productAttributes;
 		
@@ -69,7 +69,7 @@ namespace GARVIDEX.GARVIRA.Data
 		
 		private EntitySet<Transaction> _transactions;
 
-		private EntityRef<DropShipType> _dropsHipType = default(EntityRef<DropShipType>);
+		private EntityRef<DropShipType> _dropShipType = default(EntityRef<DropShipType>);
 		
 		private EntityRef<ProductCategory> _productCategory = default(EntityRef<ProductCategory>);
 		
@@ -402,23 +402,23 @@ namespace GARVIDEX.GARVIRA.Data
 		}
 		
 		/// <summary>
-		/// The property is Sku, the field _skU and the column sku. The Storage string must match
+		/// The property is Sku, the field _sku and the column sku. The Storage string must match
 		/// the field name exactly.
 		/// </summary>
-		[Column(Storage="_skU", Name="sku", DbType="varchar(32)", AutoSync=AutoSync.Never)]
+		[Column(Storage="_sku", Name="sku", DbType="varchar(32)", AutoSync=AutoSync.Never)]
 		[System.Diagnostics.DebuggerNonUserCode()]
 		public string Sku
 		{
 			get
 			{
-				return this._skU;
+				return this._sku;
 			}
 			set
 			{
-				if ((this._skU != value))
+				if ((this._sku != value))
 				{
 					this.SendPropertyChanging();
-					this._skU = value;
+					this._sku = value;
 					this.SendPropertyChanged("Sku");
 				}
 			}
@@ -519,28 +519,28 @@ namespace GARVIDEX.GARVIRA.Data
 		/// Only DropShipID is tied to this reference. Setting DropShipID directly leaves the loaded
 		/// DropShipType as it was.
 		/// </summary>
-		[Association(Storage="_dropsHipType", OtherKey="TypeID", ThisKey="DropShipID", Name="FK_product_dropShipID_dropshiptype_typeID", IsForeignKey=true)]
+		[Association(Storage="_dropShipType", OtherKey="TypeID", ThisKey="DropShipID", Name="FK_product_dropShipID_dropshiptype_typeID", IsForeignKey=true)]
 		[System.Diagnostics.DebuggerNonUserCode()]
 		public DropShipType DropShipType
 		{
 			get
 			{
-				return this._dropsHipType.Entity;
+				return this._dropShipType.Entity;
 			}
 			set
 			{
-				DropShipType previousValue = this._dropsHipType.Entity;
+				DropShipType previousValue = this._dropShipType.Entity;
 				// The old reference is cleared before the product leaves the old type's Products,
 				// so a detach callback that sets this property back to null finds it already null
 				// and stops at the inequality check.
-				if ((_dropsHipType.Entity != value))
+				if ((_dropShipType.Entity != value))
 				{
 					if ((previousValue != null))
 					{
-						this._dropsHipType.Entity = null;
+						this._dropShipType.Entity = null;
 						previousValue.Products.Remove(this);
 					}
-					this._dropsHipType.Entity = value;
+					this._dropShipType.Entity = value;
 					if ((value != null))
 					{
 						value.Products.Add(this);

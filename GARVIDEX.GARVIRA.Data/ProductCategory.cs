@@ -23,7 +23,7 @@ namespace GARVIDEX.GARVIRA.Data
 		private string _categoryName;
 		private System.Nullable<int> _parentCategoryID;
 		private int _productCategoryID;
-		private EntityRef<ProductCategory> _parentCategoryIdpRoductCategory = default(EntityRef<ProductCategory>);
+		private EntityRef<ProductCategory> _parentCategoryIDProductCategory = default(EntityRef<ProductCategory>);
 		private EntitySet<CategoryAttribute> _categoryAttributes;
 		private EntitySet<EffectiveProduct> _effectiveProducts;
 		private EntitySet<ProductCategory> _productCategories;
@@ -130,19 +130,19 @@ namespace GARVIDEX.GARVIRA.Data
 		/// Parent side of the self-referencing FK_productcategory link; ProductCategories below is
 		/// the child side of the same association.
 		/// </summary>
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="FK_productcategory", Storage="_parentCategoryIdpRoductCategory", ThisKey="ParentCategoryID", OtherKey="ProductCategoryID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="FK_productcategory", Storage="_parentCategoryIDProductCategory", ThisKey="ParentCategoryID", OtherKey="ProductCategoryID", IsForeignKey=true)]
 		[DebuggerNonUserCode]
 		public ProductCategory ParentCategoryIDProductCategory
 		{
 			get
 			{
-				return this._parentCategoryIdpRoductCategory.Entity;
+				return this._parentCategoryIDProductCategory.Entity;
 			}
 			set
 			{
 				// Keeps both ends consistent: the old parent loses this child, the new parent
 				// gains it, and the foreign key field follows the parent.
-				ProductCategory previousValue = this._parentCategoryIdpRoductCategory.Entity;
+				ProductCategory previousValue = this._parentCategoryIDProductCategory.Entity;
 
 				// Reference comparison, so reassigning the same parent object does nothing and
 				// does not re-enter the parent's child set.
@@ -153,10 +153,10 @@ namespace GARVIDEX.GARVIRA.Data
 						// The reference is cleared before Remove so that the detach callback,
 						// which sets this property to null again, finds nothing left to change and
 						// does not recurse.
-						this._parentCategoryIdpRoductCategory.Entity = default(ProductCategory);
+						this._parentCategoryIDProductCategory.Entity = default(ProductCategory);
 						previousValue.ProductCategories.Remove(this);
 					}
-					this._parentCategoryIdpRoductCategory.Entity = value;
+					this._parentCategoryIDProductCategory.Entity = value;
 					if ((value != default(ProductCategory)))
 					{
 						// Add runs the parent's attach callback, which assigns this property

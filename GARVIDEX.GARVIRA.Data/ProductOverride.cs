@@ -50,7 +50,7 @@ namespace GARVIDEX.GARVIRA.Data
 
 		private EntitySet<ProductOverrideAttribute> _productOverrideAttributes;
 		
-		private EntityRef<DropShipType> _dropsHipType;
+		private EntityRef<DropShipType> _dropShipType;
 		
 		private EntityRef<Product> _product;
 
@@ -61,7 +61,7 @@ namespace GARVIDEX.GARVIRA.Data
 		public ProductOverride()
 		{
 			this._productOverrideAttributes = new EntitySet<ProductOverrideAttribute>(new Action<ProductOverrideAttribute>(this.ProductOverrideAttributes_Attach), new Action<ProductOverrideAttribute>(this.ProductOverrideAttributes_Detach));
-			this._dropsHipType = default(EntityRef<DropShipType>);
+			this._dropShipType = default(EntityRef<DropShipType>);
 			this._product = default(EntityRef<Product>);
 		}
 
@@ -316,26 +316,26 @@ namespace GARVIDEX.GARVIRA.Data
 		}
 
 		[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_dropsHipType", OtherKey="TypeID", ThisKey="DropShipID", Name="FK_productoverride_dropShipID_dropshiptype_typeID", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_dropShipType", OtherKey="TypeID", ThisKey="DropShipID", Name="FK_productoverride_dropShipID_dropshiptype_typeID", IsForeignKey=true)]
 		public DropShipType DropShipType
 		{
 			get
 			{
-				return this._dropsHipType.Entity;
+				return this._dropShipType.Entity;
 			}
 			set
 			{
 				// The reference is cleared before removing this override from the old type's list,
 				// so that removal cannot recurse back into this setter.
-				DropShipType previousValue = this._dropsHipType.Entity;
+				DropShipType previousValue = this._dropShipType.Entity;
 				if (((object)previousValue != (object)value))
 				{
 					if ((previousValue != null))
 					{
-						this._dropsHipType.Entity = null;
+						this._dropShipType.Entity = null;
 						previousValue.ProductOverrides.Remove(this);
 					}
-					this._dropsHipType.Entity = value;
+					this._dropShipType.Entity = value;
 					if ((value != null))
 					{
 						value.ProductOverrides.Add(this);

@@ -60,11 +60,11 @@ namespace GARVIDEX.GARVIRA.Data
         private string _serialNumber;
 
         /// <summary>
-        /// The Storage string "_skU" is resolved by name at run time. Renaming this field without
+        /// The Storage string "_sku" is resolved by name at run time. Renaming this field without
         /// changing that string breaks the mapping when the first query builds the model, not at
         /// compile time.
         /// </summary>
-        private string _skU;
+        private string _sku;
         /// <summary>
         /// The mapper needs this parameterless constructor to create an instance before it fills
         /// the fields.
@@ -368,18 +368,18 @@ namespace GARVIDEX.GARVIRA.Data
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.Data.Linq.Mapping.ColumnAttribute(Storage = "_skU", Name = "SKU", DbType = "varchar(32)", AutoSync = AutoSync.Never)]
+        [System.Data.Linq.Mapping.ColumnAttribute(Storage = "_sku", Name = "SKU", DbType = "varchar(32)", AutoSync = AutoSync.Never)]
         public string Sku
         {
             get
             {
-                return this._skU;
+                return this._sku;
             }
             set
             {
-                if ((this._skU != value))
+                if ((this._sku != value))
                 {
-                    this._skU = value;
+                    this._sku = value;
                 }
             }
         }
