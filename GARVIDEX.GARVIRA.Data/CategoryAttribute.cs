@@ -125,7 +125,7 @@ namespace GARVIDEX.GARVIRA.Data
         // Detach from the old attribute before attaching, so this record never sits in two
         // attributes' CategoryAttributes lists.
         Attribute previousValue = this._attribute.Entity;
-        if (((object)previousValue != (object)value))
+        if ((previousValue != value))
         {
           this.SendPropertyChanging();
           if ((previousValue != null))
@@ -165,7 +165,7 @@ namespace GARVIDEX.GARVIRA.Data
       set
       {
         ProductCategory previousValue = this._productCategory.Entity;
-        if (((object)previousValue != (object)value))
+        if ((previousValue != value))
         {
           this.SendPropertyChanging();
           if ((previousValue != null))

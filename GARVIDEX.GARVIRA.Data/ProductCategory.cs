@@ -146,7 +146,7 @@ namespace GARVIDEX.GARVIRA.Data
 
 				// Reference comparison, so reassigning the same parent object does nothing and
 				// does not re-enter the parent's child set.
-				if (((object)(previousValue) != (object)(value)))
+				if ((previousValue != value))
 				{
 					if ((previousValue != default(ProductCategory)))
 					{

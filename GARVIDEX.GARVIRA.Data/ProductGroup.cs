@@ -129,7 +129,7 @@ namespace GARVIDEX.GARVIRA.Data
 				// The reference is cleared before the old product's list drops this row, so a
 				// callback from that collection finds no link left to undo and cannot loop.
 				Product previousValue = this._product.Entity;
-				if (((object)previousValue != (object)value))
+				if ((previousValue != value))
 				{
 					if ((previousValue != null))
 					{
@@ -170,7 +170,7 @@ namespace GARVIDEX.GARVIRA.Data
 			set
 			{
 				Product previousValue = this._product1.Entity;
-				if (((object)previousValue != (object)value))
+				if ((previousValue != value))
 				{
 					if ((previousValue != null))
 					{

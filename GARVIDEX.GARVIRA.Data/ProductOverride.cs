@@ -328,7 +328,7 @@ namespace GARVIDEX.GARVIRA.Data
 				// The reference is cleared before removing this override from the old type's list,
 				// so that removal cannot recurse back into this setter.
 				DropShipType previousValue = this._dropShipType.Entity;
-				if (((object)previousValue != (object)value))
+				if ((previousValue != value))
 				{
 					if ((previousValue != null))
 					{
@@ -364,7 +364,7 @@ namespace GARVIDEX.GARVIRA.Data
 			set
 			{
 				Product previousValue = this._product.Entity;
-				if (((object)previousValue != (object)value))
+				if ((previousValue != value))
 				{
 					if ((previousValue != null))
 					{

@@ -134,7 +134,7 @@ namespace GARVIDEX.GARVIRA.Data
 			set {
 				// Reference comparison only: setting the same entity again is a no-op, so it is
 				// not removed from and re-added to its collection.
-				if (((object)this._attribute.Entity != (object)value)) {
+				if ((this._attribute.Entity != value)) {
 					if ((this._attribute.Entity != null)) {
 						Attribute previousValue = this._attribute.Entity;
 						// The stored reference is cleared before Remove so that if removal calls
@@ -167,7 +167,7 @@ namespace GARVIDEX.GARVIRA.Data
 			set {
 				// Same rules as Attribute: reference comparison, clear before Remove, and the key
 				// is written without change events.
-				if (((object)this._productOverride.Entity != (object)value)) {
+				if ((this._productOverride.Entity != value)) {
 					if ((this._productOverride.Entity != null)) {
 						ProductOverride previousValue = this._productOverride.Entity;
 						this._productOverride.Entity = null;
