@@ -15,7 +15,7 @@ CREATE TABLE `attribute` (
   PRIMARY KEY (`attributeID`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- CardSettleRequest (garvira.designer.cs)
+-- CardSettleRequest (CardTransactions.designer.cs)
 CREATE TABLE `cardsettlerequest` (
   `AuthTransactionID` varchar(200) NOT NULL,
   `CardSettleReqID` int NOT NULL AUTO_INCREMENT,
@@ -27,7 +27,7 @@ CREATE TABLE `cardsettlerequest` (
   PRIMARY KEY (`CardSettleReqID`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- CardSettleTransaction (garvira.designer.cs)
+-- CardSettleTransaction (CardTransactions.designer.cs)
 CREATE TABLE `cardsettletransaction` (
   `CardSettleReqID` int NOT NULL,
   `CardSettleTime` datetime NOT NULL,
@@ -37,7 +37,7 @@ CREATE TABLE `cardsettletransaction` (
   PRIMARY KEY (`CardSettleTransID`, `CardSettleReqID`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- CardTransaction (garvira.designer.cs)
+-- CardTransaction (CardTransactions.designer.cs)
 CREATE TABLE `cardtransaction` (
   `AuthTransactionID` varchar(200) NOT NULL,
   `AuthTransAmount` decimal(10,2) NOT NULL,
@@ -152,7 +152,7 @@ CREATE TABLE `eventtype` (
   PRIMARY KEY (`EventTypeID`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- Inventory (GARVIDEX.GARVIRA.Data.cs)
+-- Inventory (InventoryAndMachineSetting.cs)
 CREATE TABLE `inventory` (
   `coilNumber` varchar(3) NOT NULL,
   `inventoryID` int NOT NULL AUTO_INCREMENT,
@@ -162,7 +162,7 @@ CREATE TABLE `inventory` (
   PRIMARY KEY (`inventoryID`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- MachineSetting (GARVIDEX.GARVIRA.Data.cs)
+-- MachineSetting (InventoryAndMachineSetting.cs)
 CREATE TABLE `machinesettings` (
   `_key` varchar(32) NOT NULL,
   `_value` varchar(256) NOT NULL,
@@ -360,7 +360,7 @@ CREATE TABLE `tendertype` (
   PRIMARY KEY (`TenderTypeID`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- Transaction (Linq_Code.cs)
+-- Transaction (TransactionUserAndVersionInfo.cs)
 CREATE TABLE `transaction` (
   `CardTransID` int,
   `CashDispensed` decimal(10,2),
@@ -377,7 +377,7 @@ CREATE TABLE `transaction` (
   PRIMARY KEY (`TransID`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- User (Linq_Code.cs)
+-- User (TransactionUserAndVersionInfo.cs)
 CREATE TABLE `user` (
   `isActive` tinyint(1) NOT NULL,
   `pinCode` varchar(15) NOT NULL,
@@ -386,7 +386,7 @@ CREATE TABLE `user` (
   PRIMARY KEY (`userMachineID`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- VersionInfo (Linq_Code.cs)
+-- VersionInfo (TransactionUserAndVersionInfo.cs)
 CREATE TABLE `versioninfo` (
   `AppliedOn` datetime,
   `Description` text,
