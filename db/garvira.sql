@@ -324,7 +324,7 @@ CREATE TABLE `shiporder` (
   PRIMARY KEY (`shipOrderID`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- Shopper (shopper.cs)
+-- Shopper (Shopper.cs)
 CREATE TABLE `shopper` (
   `emailAddress` varchar(255) NOT NULL,
   `firstName` varchar(64) NOT NULL,
@@ -337,14 +337,14 @@ CREATE TABLE `shopper` (
   PRIMARY KEY (`shopperID`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- SyncComplete (synccomplete.cs)
+-- SyncComplete (SyncComplete.cs)
 CREATE TABLE `synccomplete` (
   `CompleteTime` datetime NOT NULL,
   `SyncReqID` int NOT NULL,
   PRIMARY KEY (`SyncReqID`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- SyncRequest (syncrequest.cs)
+-- SyncRequest (SyncRequest.cs)
 CREATE TABLE `syncrequest` (
   `RecordID` int NOT NULL,
   `RecordTypeID` int NOT NULL,
@@ -353,7 +353,7 @@ CREATE TABLE `syncrequest` (
   PRIMARY KEY (`SyncReqID`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- TenderType (tendertype.cs)
+-- TenderType (TenderType.cs)
 CREATE TABLE `tendertype` (
   `TenderTypeID` int NOT NULL,
   `Type` varchar(15) NOT NULL,
