@@ -18,7 +18,7 @@ namespace GARVIDEX.GARVIRA.DataDownloader.VmsWeb
             _logger.Enter("!!! Starting GARVIDEX.GARVIRA.DataDownloader.VmsWeb !!!");
 
             // The exit message is logged only after this constructor returns.
-            ServiceController sc = new ServiceController(new Downloader());
+            new ServiceController(new Downloader());
 
             _logger.Exit("!!! Ending GARVIDEX.GARVIRA.DataDownloader.VmsWeb !!!");
         }
