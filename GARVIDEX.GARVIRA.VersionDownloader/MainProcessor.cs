@@ -84,12 +84,12 @@ namespace GARVIDEX.GARVIRA.VersionDownloader
                 Console.WriteLine();
                 Console.WriteLine("-------------------------------------------------------");
                 Console.WriteLine(DateTime.Now.ToString() + "    Checking for updates...");
-                VersionUpdateEntity pUpdateInfo = this._downloadHandler.DownloadUpdate();
+                VersionUpdateEntity updateInfo = this._downloadHandler.DownloadUpdate();
 
-                if (pUpdateInfo != null)
+                if (updateInfo != null)
                 {
                     Console.WriteLine(DateTime.Now.ToString() + "    Process Started");
-                    ProcessUpdate(pUpdateInfo);
+                    ProcessUpdate(updateInfo);
                 }
                 else if (!this._downloadHandler.IsRebooting)
                 {
