@@ -229,7 +229,6 @@ namespace GARVIDEX.GARVIRA.VersionDownloader
             try
             {
                 string fileName = Path.GetFileName(pFileUrl);
-                string searchPattern = Path.GetFileNameWithoutExtension(pFileUrl) + ".*";
                 Debug.Assert(fileName != null, "fileName != null");
                 pPathToDownload = Path.Combine(pPathToDownload, fileName);
 
