@@ -326,8 +326,8 @@ namespace GARVIDEX.GARVIRA.VersionDownloader
                         entry.Extract(pExtractToPath, ExtractExistingFileAction.OverwriteSilently);
                     }
 
-                    _log.Info("command:" + Settings.Default.ApplicationToBeStartedOnExit +" parameters:"+ Convert.ToString(Settings.Default.ParametersForSetPermissions).Replace("{PATH}", pExtractToPath));
-                    System.Diagnostics.Process.Start(new ProcessStartInfo(Settings.Default.ApplicationToBeStartedOnExit, Convert.ToString(Settings.Default.ParametersForSetPermissions).Replace("{PATH}", pExtractToPath)));
+                    _log.Info("command:" + Settings.Default.ApplicationToBeStartedOnExit +" parameters:"+ Settings.Default.ParametersForSetPermissions.Replace("{PATH}", pExtractToPath));
+                    System.Diagnostics.Process.Start(new ProcessStartInfo(Settings.Default.ApplicationToBeStartedOnExit, Settings.Default.ParametersForSetPermissions.Replace("{PATH}", pExtractToPath)));
                 }
             }
             catch (Exception ex)
