@@ -23,7 +23,7 @@ namespace GARVIDEX.GARVIRA.VersionDownloader.VmsWeb
 
             // All the work happens inside the controller's construction; it returns once the
             // machine is being restarted.
-            ServiceController theServiceController = new ServiceController(new Downloader(), _deployVersion);
+            new ServiceController(new Downloader(), _deployVersion);
             _log.Exit("!!! Ending GARVIDEX.GARVIRA.VersionDownloader.VmsWeb !!!");
         }
 
