@@ -84,12 +84,12 @@ namespace GARVIDEX.GARVIRA.VersionDownloader
                 Console.WriteLine();
                 Console.WriteLine("-------------------------------------------------------");
                 Console.WriteLine(DateTime.Now.ToString() + "    Checking for updates...");
-                VersionUpdateEntity pUpdateInfo = this._downloadHandler.DownloadUpdate();
+                VersionUpdateEntity updateInfo = this._downloadHandler.DownloadUpdate();
 
-                if (pUpdateInfo != null)
+                if (updateInfo != null)
                 {
                     Console.WriteLine(DateTime.Now.ToString() + "    Process Started");
-                    ProcessUpdate(pUpdateInfo);
+                    ProcessUpdate(updateInfo);
                 }
                 else if (!this._downloadHandler.IsRebooting)
                 {
@@ -229,7 +229,6 @@ namespace GARVIDEX.GARVIRA.VersionDownloader
             try
             {
                 string fileName = Path.GetFileName(pFileUrl);
-                string searchPattern = Path.GetFileNameWithoutExtension(pFileUrl) + ".*";
                 Debug.Assert(fileName != null, "fileName != null");
                 pPathToDownload = Path.Combine(pPathToDownload, fileName);
 
@@ -327,8 +326,8 @@ namespace GARVIDEX.GARVIRA.VersionDownloader
                         entry.Extract(pExtractToPath, ExtractExistingFileAction.OverwriteSilently);
                     }
 
-                    _log.Info("command:" + Settings.Default.ApplicationToBeStartedOnExit +" parameters:"+ Convert.ToString(Settings.Default.ParametersForSetPermissions).Replace("{PATH}", pExtractToPath));
-                    System.Diagnostics.Process.Start(new ProcessStartInfo(Settings.Default.ApplicationToBeStartedOnExit, Convert.ToString(Settings.Default.ParametersForSetPermissions).Replace("{PATH}", pExtractToPath)));
+                    _log.Info("command:" + Settings.Default.ApplicationToBeStartedOnExit +" parameters:"+ Settings.Default.ParametersForSetPermissions.Replace("{PATH}", pExtractToPath));
+                    System.Diagnostics.Process.Start(new ProcessStartInfo(Settings.Default.ApplicationToBeStartedOnExit, Settings.Default.ParametersForSetPermissions.Replace("{PATH}", pExtractToPath)));
                 }
             }
             catch (Exception ex)
