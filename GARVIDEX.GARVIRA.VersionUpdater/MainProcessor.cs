@@ -175,15 +175,15 @@ namespace GARVIDEX.GARVIRA.VersionUpdater
         /// Runs each script matching the search key inside the script folder, one at a time, then
         /// deletes that folder; any failure throws and aborts the update.
         /// </summary>
-        private void RunAndroidScripts(string pUpdatesFolderPath, string pPiScriptsFolderName, 
+        private void RunAndroidScripts(string pDefaultFolderPath, string pPiScriptsFolderName, 
             string pPiScriptsSearchKey, string pPiScriptsCommand, string pPiScriptsArgs)
         {
             _log.Enter("        RunAndroidScripts()");
             try
             {
-                var dirs = (new DirectoryInfo(pUpdatesFolderPath).GetDirectories(pPiScriptsFolderName,
+                var dirs = (new DirectoryInfo(pDefaultFolderPath).GetDirectories(pPiScriptsFolderName,
                     SearchOption.TopDirectoryOnly)).ToList();
-                _log.Enter("Directory(" + pUpdatesFolderPath + ") folder(" + pPiScriptsFolderName + ")directoryCount:(" + dirs.Count +
+                _log.Enter("Directory(" + pDefaultFolderPath + ") folder(" + pPiScriptsFolderName + ")directoryCount:(" + dirs.Count +
                            ")");
                 
                 var bUseShellExecute = _handler.UseShellExecute;
@@ -209,13 +209,13 @@ namespace GARVIDEX.GARVIRA.VersionUpdater
 
                             // Paths are joined by plain concatenation, so the base path must
                             // already end with a separator.
-                            var directory = pUpdatesFolderPath + pPiScriptsFolderName;
-                            var sourceFile = pUpdatesFolderPath + pPiScriptsFolderName + "/" + fi.Name;
+                            var directory = pDefaultFolderPath + pPiScriptsFolderName;
+                            var sourceFile = pDefaultFolderPath + pPiScriptsFolderName + "/" + fi.Name;
                             // The script is renamed with a leading underscore before it runs, and
                             // any earlier renamed copy is deleted first so the move cannot
                             // collide.
                             var tempFileName = "_" + fi.Name;
-                            var targetFile = pUpdatesFolderPath + pPiScriptsFolderName + "/" + tempFileName;
+                            var targetFile = pDefaultFolderPath + pPiScriptsFolderName + "/" + tempFileName;
 
                             // Use process class to run script and related args.
                             _log.Info("check if file exists...(" + sourceFile + ")");
@@ -260,14 +260,14 @@ namespace GARVIDEX.GARVIRA.VersionUpdater
 
                                 #region optional script runtime override
                                 /////// SCRIPTRUNTIME is in milliseconds
-                                var isSplit = tempFileName.Split('_');
+                                var nameParts = tempFileName.Split('_');
 
-                                _log.Info("pieces "+ isSplit.Length);
-                                if (isSplit.Length == 4)
+                                _log.Info("pieces "+ nameParts.Length);
+                                if (nameParts.Length == 4)
                                 {
                                     _log.Info("checking pieces");
                                     var subInt = 0;
-                                    var pieces = isSplit[3].Split('.');
+                                    var pieces = nameParts[3].Split('.');
 
                                     _log.Info("4 pieces must look for ScriptTime override "+ pieces[0] + " ms?");
                                     // A fourth piece that is not an integer leaves the default
@@ -356,7 +356,7 @@ namespace GARVIDEX.GARVIRA.VersionUpdater
                         throw new Exception("Exit with problem to remove the scripts for folder. Script Folder is empty.");
                     }
 
-                    var diList = (new DirectoryInfo(pUpdatesFolderPath).GetDirectories(pPiScriptsFolderName,
+                    var diList = (new DirectoryInfo(pDefaultFolderPath).GetDirectories(pPiScriptsFolderName,
                         SearchOption.TopDirectoryOnly)).ToList();
 
                     // At most one matching folder is deleted, files first and then the folder
