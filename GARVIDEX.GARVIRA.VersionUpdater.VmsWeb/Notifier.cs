@@ -60,26 +60,26 @@ namespace GARVIDEX.GARVIRA.VersionUpdater.VmsWeb
 
         private MachineGARVIRAUpdateFailedData ConvertToServerUpdateFailedEntity(UpdateFailedEntity pFailed)
         {
-            MachineGARVIRAUpdateFailedData theServerResponse = new MachineGARVIRAUpdateFailedData();
+            MachineGARVIRAUpdateFailedData theServerEntity = new MachineGARVIRAUpdateFailedData();
 
             // The local VersionUpdateId is sent as GARVIRAMachineUpdateID, which is how the service
             // matches this report to the update it issued.
-            theServerResponse.GARVIRAMachineUpdateID = pFailed.VersionUpdateId;
-            theServerResponse.Messages = pFailed.Messages;
-            theServerResponse.FailedDateTime = pFailed.FailedDateTime;
+            theServerEntity.GARVIRAMachineUpdateID = pFailed.VersionUpdateId;
+            theServerEntity.Messages = pFailed.Messages;
+            theServerEntity.FailedDateTime = pFailed.FailedDateTime;
 
-            return theServerResponse;
+            return theServerEntity;
         }
 
         private MachineGARVIRAUpdateCompletedData ConvertToServerUpdateCompletedEntity(UpdateCompletedEntity pCompleted)
         {
-            MachineGARVIRAUpdateCompletedData theServerResponse = new MachineGARVIRAUpdateCompletedData();
+            MachineGARVIRAUpdateCompletedData theServerEntity = new MachineGARVIRAUpdateCompletedData();
 
-            theServerResponse.GARVIRAMachineUpdateID = pCompleted.VersionUpdateId;
+            theServerEntity.GARVIRAMachineUpdateID = pCompleted.VersionUpdateId;
             // A completed report carries no messages; only the failed report sends them.
-            theServerResponse.CompletedDateTime = pCompleted.CompletedDateTime;
+            theServerEntity.CompletedDateTime = pCompleted.CompletedDateTime;
 
-            return theServerResponse;
+            return theServerEntity;
         }
 
         private UploadingResponseEntity ConvertToUploadingResponseEntity(Response pResponse)
