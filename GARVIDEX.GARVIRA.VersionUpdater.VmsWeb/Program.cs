@@ -41,7 +41,7 @@ namespace GARVIDEX.GARVIRA.VersionUpdater.VmsWeb
             {
                 // The controller is built and nothing more is done with it here, so any work must
                 // happen inside its construction.
-                ServiceController theServiceController = new ServiceController(new Notifier(), _deployVersion);
+                new ServiceController(new Notifier(), _deployVersion);
                 _log.Exit("!!! Ending GARVIDEX.GARVIRA.VersionUpdater.VmsWeb !!!");
             }
         }
