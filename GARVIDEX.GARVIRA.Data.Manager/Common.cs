@@ -17,7 +17,7 @@ namespace GARVIDEX.GARVIRA.Data.Manager
             foreach (PropertyInfo info in properties)
             {
                 // Nullable value types also pass this check, because Nullable<T> is a struct.
-                if (!(info.PropertyType.IsValueType || info.PropertyType == Type.GetType("System.String")))
+                if (!(info.PropertyType.IsValueType || info.PropertyType == typeof(string)))
                     continue;
 
                 // Returns null when entity has no property with that name, and SetValue then

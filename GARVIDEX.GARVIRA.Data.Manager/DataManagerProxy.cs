@@ -188,10 +188,10 @@ namespace GARVIDEX.GARVIRA.Data.Manager
         /// </summary>
         public static void WaitForMySqlToStart(bool testConnection)
         {
-            bool _mySqlIsRunning = false;
+            bool mySqlIsRunning = false;
 
             Log.Enter(" WaitForMySQLToStart()");
-            while (!_mySqlIsRunning)
+            while (!mySqlIsRunning)
             {
                 try
                 {
@@ -199,7 +199,7 @@ namespace GARVIDEX.GARVIRA.Data.Manager
                     // Reading machine settings is used as the connection probe. Any exception
                     // counts as the database not yet being ready.
                     if (testConnection) dataTester.GetMachineSettings();
-                    _mySqlIsRunning = true; // this is never hit if GetMachineSettings isn't working
+                    mySqlIsRunning = true; // this is never hit if GetMachineSettings isn't working
                 }
                 catch (Exception e)
                 {
