@@ -296,6 +296,11 @@ namespace GARVIDEX.GARVIRA.VersionUpdater
                                     waitCount++;
                                 } while (!piProcess.HasExited && waitCount <= iterationResolution);
 
+                                // Mono can tell a process has exited a moment before it stores
+                                // the exit code, and Process keeps that first answer (259, still
+                                // active); Refresh makes the checks below ask again.
+                                piProcess.Refresh();
+
                                 _log.Info("Checking Process...hasExited:" + piProcess.HasExited);
                                 if (piProcess.HasExited)
                                 {
