@@ -1406,12 +1406,6 @@ namespace GARVIDEX.GARVIRA.DataDownloader
                             saveFile.Write(readBuff,0,readCount);
                             readCount = reader.Read(readBuff, 0, BUFF_SIZE);
                         }
-
-                        // The streams are closed here on success, and by the using blocks on a
-                        // failure.
-                        reader.Close();
-                        saveFile.Close();
-                        webResponse.Close();
                     }
                 }
                 #endregion
